@@ -1,0 +1,8 @@
+/// <summary>
+/// Ad providers that can be chosen.
+/// </summary>
+public enum AdEnum
+{
+    AdMob,
+    UnityAd
+}
