@@ -64,9 +64,7 @@ public class ChangeColor : MonoBehaviour
             colors[previousChannel] -= Time.deltaTime /2;
             if(colors[previousChannel] < 0.3f)
             {
-                // The floor is written to currentChannel, not to the channel that fell, so the
-                // fallen channel can end slightly below 0.3.
-                colors[currentChannel] = 0.3f;
+                colors[previousChannel] = 0.3f;
                 toggle = true;
                 previousChannel++;
                 if(previousChannel > 2)

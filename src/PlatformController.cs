@@ -32,11 +32,33 @@ public class PlatformController : MonoBehaviour
     [SerializeField]
     private bool useAd = true;
 
+    [SerializeField]
+    private string unityAdsGameId;
+
+    [SerializeField]
+    private string storeLink;
+
     public bool UseAd
     {
         get
         {
             return useAd;
+        }
+    }
+
+    public string UnityAdsGameId
+    {
+        get
+        {
+            return unityAdsGameId;
+        }
+    }
+
+    public string StoreLink
+    {
+        get
+        {
+            return storeLink;
         }
     }
 

@@ -67,6 +67,8 @@ public class StartButton : MonoBehaviour
         // Ad events are only subscribed when ads are used, and never removed.
         if(AdManager.Instance.UseAd)
         { 
+            AdManager.Instance.AddAdPlantform(AdEnum.UnityAd, PlatformController.instance.UnityAdsGameId);
+            AdManager.Instance.HandleRewardBasedVideoRewarded += Instance_HandleRewardBasedVideoRewarded;
             AdManager.Instance.HandleRewardBasedVideoIsLoaded += Instance_HandleRewardBasedVideoIsLoaded;
             AdManager.Instance.HandleRewardVideoOpenAction += Instance_HandleRewardVideoOpenAction;
         }
@@ -74,6 +76,11 @@ public class StartButton : MonoBehaviour
         bestScore.text = Singleton<GameData>.instance.BestScore.ToString("F2");
 
         moneyText.text = Singleton<GameData>.instance.PlayerMoney.ToString();
+    }
+
+    private void Instance_HandleRewardBasedVideoRewarded(string type, double reward, object obj)
+    {
+        Singleton<GameData>.instance.SetPlayerMoney(Singleton<GameData>.instance.PlayerMoney + (int)reward);
     }
 
     private void Instance_HandleRewardVideoOpenAction()

@@ -1,0 +1,29 @@
+using System;
+using Facebook.Unity;
+using UnityEngine;
+
+/// <summary>
+/// Shares the game's store link through Facebook, initialising the SDK first when it is not yet.
+/// </summary>
+public class ShareManager
+{
+    public void Share()
+    {
+        if (FB.IsInitialized)
+        {
+            ShareLink();
+        }
+        else
+        {
+            FB.Init(ShareLink);
+        }
+    }
+
+    private void ShareLink()
+    {
+        FB.ShareLink(new Uri(PlatformController.instance.StoreLink), callback: (result) =>
+        {
+            Debug.Log("Share: " + result.RawResult);
+        });
+    }
+}
