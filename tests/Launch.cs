@@ -25,6 +25,19 @@ public abstract class Launch
         Console.SetOut(log);
     }
 
+    /// <summary>
+    /// Launches again with what PlayerPrefs kept.
+    /// </summary>
+    protected void Relaunch()
+    {
+        FieldInfo prefs = typeof(PlayerPrefs).GetField("values", BindingFlags.Static | BindingFlags.NonPublic);
+        object kept = prefs.GetValue(null);
+        Reset(typeof(GameObject).Assembly);
+        Reset(typeof(GameData).Assembly);
+        prefs.SetValue(null, kept);
+        scene = null;
+    }
+
     protected Scene S
     {
         get { return scene ?? (scene = new Scene()); }
