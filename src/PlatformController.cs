@@ -35,9 +35,6 @@ public class PlatformController : MonoBehaviour
     [SerializeField]
     private string unityAdsGameId;
 
-    [SerializeField]
-    private string storeLink;
-
     public bool UseAd
     {
         get
@@ -51,14 +48,6 @@ public class PlatformController : MonoBehaviour
         get
         {
             return unityAdsGameId;
-        }
-    }
-
-    public string StoreLink
-    {
-        get
-        {
-            return storeLink;
         }
     }
 

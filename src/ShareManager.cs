@@ -7,6 +7,8 @@ using UnityEngine;
 /// </summary>
 public class ShareManager
 {
+    private const string STORE_LINK = "https://play.google.com/store/apps/details?id=com.galdevex.game";
+
     public void Share()
     {
         if (FB.IsInitialized)
@@ -21,7 +23,7 @@ public class ShareManager
 
     private void ShareLink()
     {
-        FB.ShareLink(new Uri(PlatformController.instance.StoreLink), callback: (result) =>
+        FB.ShareLink(new Uri(STORE_LINK), callback: (result) =>
         {
             Debug.Log("Share: " + result.RawResult);
         });

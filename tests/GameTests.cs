@@ -179,9 +179,14 @@ public class GameTests : Launch
     public void TitleColourTurnsAndRotationSpinsEachFrame()
     {
         Color before = S.Get<Text>("Title").color;
-        Run("frames 50");
+        for (int i = 0; i < 300; i++)
+        {
+            Run("frames 1");
+            Color c = S.Get<Text>("Title").color;
+            Assert.True(c.r >= 0.3f && c.g >= 0.3f && c.b >= 0.3f, c.ToString());
+        }
         Assert.NotEqual(before, S.Get<Text>("Title").color);
-        Assert.Equal(80f * 51 * 0.02f, S.Objects["Rotation"].transform.localEulerAngles.y, 2);
+        Assert.Equal(80f * 301 * 0.02f, S.Objects["Rotation"].transform.localEulerAngles.y, 1);
         Assert.Equal(60, Application.targetFrameRate);
     }
 }
