@@ -145,6 +145,7 @@ public class GameTests : Launch
         Run("frames 70");
         Assert.True(Shown("BulletProof"));
         Assert.DoesNotContain(gift, Entities);
+        Assert.False(gift.gameObject.activeSelf);
         Run("frames 130");
         Assert.Equal(TimeStateEnum.GoOn, Data.TimeState);
         Assert.DoesNotContain(Entities, e => e.trans.position.magnitude > 2.5f && e is Bullet);
