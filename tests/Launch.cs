@@ -19,8 +19,7 @@ public abstract class Launch
 
     protected Launch()
     {
-        Reset(typeof(GameObject).Assembly);
-        Reset(typeof(GameData).Assembly);
+        ResetAll();
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Console.SetOut(log);
     }
@@ -32,8 +31,7 @@ public abstract class Launch
     {
         FieldInfo prefs = typeof(PlayerPrefs).GetField("values", BindingFlags.Static | BindingFlags.NonPublic);
         object kept = prefs.GetValue(null);
-        Reset(typeof(GameObject).Assembly);
-        Reset(typeof(GameData).Assembly);
+        ResetAll();
         prefs.SetValue(null, kept);
         scene = null;
     }
@@ -63,7 +61,13 @@ public abstract class Launch
         return (T)Engine.Field(target.GetType(), name).GetValue(target);
     }
 
-    protected static unsafe void Reset(Assembly assembly)
+    private static void ResetAll()
+    {
+        Reset(typeof(GameObject).Assembly);
+        Reset(typeof(GameData).Assembly);
+    }
+
+    private static unsafe void Reset(Assembly assembly)
     {
         Type[] types = assembly.GetTypes();
         foreach (Type type in types.SelectMany(t => t.IsGenericTypeDefinition ? types.Select(a => Close(t, a)) : new[] { t }).Where(t => t != null && !t.ContainsGenericParameters))
