@@ -89,9 +89,22 @@ public class Ad_UnityAd : AdBase
     {
         if (InterstitialAdsIsLoaded())
         {
-            Advertisement.Show("video");
+            ShowOptions options = new ShowOptions();
+            options.resultCallback = HandleInterstitialShowResult;
+            Advertisement.Show("video", options);
             return true;
         }
         return false;
+    }
+
+    /// <summary>
+    /// Whatever the result, the interstitial is over, so the closed handler lets its listeners resume.
+    /// </summary>
+    private void HandleInterstitialShowResult(ShowResult result)
+    {
+        if (interstitialAdClosedAction != null)
+        {
+            interstitialAdClosedAction();
+        }
     }
 }

@@ -30,6 +30,8 @@ public class StartButton : MonoBehaviour
 
     [SerializeField]
     private GameObject watchVideoButton;
+
+    private bool moneyListenerAdded;
     // Start is called before the first frame update
     void Start()
     {
@@ -50,12 +52,15 @@ public class StartButton : MonoBehaviour
             bestScore.text = Singleton<GameData>.instance.BestScore.ToString("F2");
 
 
-            // Adds another money listener on every game over. Listeners build up over repeated
-            // games.
-            GameEvent.EventBase<NotifyPlayerMoneyChange>.AddEventListener((e1) =>
+            // Only the first game over adds this money listener, so none build up over repeated games.
+            if (!moneyListenerAdded)
             {
-                moneyText.text = e1.Money.ToString() ;
-            });
+                moneyListenerAdded = true;
+                GameEvent.EventBase<NotifyPlayerMoneyChange>.AddEventListener((e1) =>
+                {
+                    moneyText.text = e1.Money.ToString() ;
+                });
+            }
         });
 
         GameEvent.EventBase<NotifyPlayerMoneyChange>.AddEventListener((e) =>
@@ -64,7 +69,7 @@ public class StartButton : MonoBehaviour
         });
 
 
-        // Ad events are only subscribed when ads are used, and never removed.
+        // Ad events are only subscribed when ads are used, and removed in OnDestroy.
         if(AdManager.Instance.UseAd)
         { 
             AdManager.Instance.AddAdPlantform(AdEnum.UnityAd, PlatformController.instance.UnityAdsGameId);
@@ -76,6 +81,13 @@ public class StartButton : MonoBehaviour
         bestScore.text = Singleton<GameData>.instance.BestScore.ToString("F2");
 
         moneyText.text = Singleton<GameData>.instance.PlayerMoney.ToString();
+    }
+
+    private void OnDestroy()
+    {
+        AdManager.Instance.HandleRewardBasedVideoRewarded -= Instance_HandleRewardBasedVideoRewarded;
+        AdManager.Instance.HandleRewardBasedVideoIsLoaded -= Instance_HandleRewardBasedVideoIsLoaded;
+        AdManager.Instance.HandleRewardVideoOpenAction -= Instance_HandleRewardVideoOpenAction;
     }
 
     private void Instance_HandleRewardBasedVideoRewarded(string type, double reward, object obj)

@@ -37,8 +37,7 @@ public class StoreUI : MonoBehaviour
         });
 
 
-        // Handlers subscribe in Awake and are never removed, so they stay attached to the manager
-        // after this object is gone.
+        // Handlers subscribe in Awake and are removed in OnDestroy, so a gone shop no longer answers.
         Singleton<IAPManager>.instance.HandlePurchaseSuc += OnHandlePurchaseSuc;
         Singleton<IAPManager>.instance.HandlePurchaseFail += OnHandlePurchaseFail;
 
@@ -63,6 +62,13 @@ public class StoreUI : MonoBehaviour
 
 
 
+    }
+
+    private void OnDestroy()
+    {
+        Singleton<IAPManager>.instance.HandlePurchaseSuc -= OnHandlePurchaseSuc;
+        Singleton<IAPManager>.instance.HandlePurchaseFail -= OnHandlePurchaseFail;
+        AdManager.Instance.HandleRewardBasedVideoIsLoaded -= Instance_HandleRewardBasedVideoIsLoaded;
     }
 
     private void Instance_HandleRewardBasedVideoIsLoaded()

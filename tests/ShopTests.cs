@@ -76,6 +76,22 @@ public class ShopTests : Launch
     }
 
     [Fact]
+    public void AReloadedSceneGrantsEachPurchaseAndRewardOnce()
+    {
+        UnityPurchasing.answer = null;
+        Run("click shop");
+        Engine.Call(S.Get<StartButton>("Menu"), "OnDestroy");
+        Engine.Call(S.Get<StoreUI>("Shop"), "OnDestroy");
+        Object.Instantiate(S.Objects["Menu"]);
+        StoreUI store = Object.Instantiate(S.Objects["Shop"]).GetComponent<StoreUI>();
+        store.gameObject.SetActive(true);
+        Run("frames 1");
+        store.OnClickBuyCoins();
+        store.OnClickWatchAd();
+        Assert.Equal(4500, Data.PlayerMoney);
+    }
+
+    [Fact]
     public void NoStorePlatformHidesTheRealMoneyButtons()
     {
         Engine.Set(PlatformController.instance, "iapEnum", IapEnum.None);
@@ -111,10 +127,13 @@ public class ShopTests : Launch
     [Fact]
     public void TestSampleButtonsDriveTheAdManager()
     {
+        bool closed = false;
+        AdManager.Instance.HandleInterstitialAd += () => closed = true;
         Run("gui Add Ad Platform", "gui Load Reward Video Ad", "gui Show Reward Video Ad", "gui Load Interstitial Ad", "gui Show Interstitial Ad");
         Assert.Contains("SDLFKJDF", log.ToString());
         Assert.Contains("Ad video: Finished", log.ToString());
         Assert.Equal(500, Data.PlayerMoney);
+        Assert.True(closed);
     }
 
     [Fact]
