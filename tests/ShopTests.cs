@@ -84,7 +84,6 @@ public class ShopTests : Launch
         Engine.Call(S.Get<StoreUI>("Shop"), "OnDestroy");
         Object.Instantiate(S.Objects["Menu"]);
         StoreUI store = Object.Instantiate(S.Objects["Shop"]).GetComponent<StoreUI>();
-        store.gameObject.SetActive(true);
         Run("frames 1");
         store.OnClickBuyCoins();
         store.OnClickWatchAd();
