@@ -22,13 +22,13 @@ public class SlideControl : MonoBehaviour
 
         if(Input.GetMouseButton(0) && Input.touchCount < 2)
         {
-            Vector3 a = Input.mousePosition;
-            Vector3 c = a - previousPosition;
+            Vector3 currentPosition = Input.mousePosition;
+            Vector3 delta = currentPosition - previousPosition;
             // Movement must exceed 1% of the screen width in one step. On a 1080-wide screen that
             // is 10.8 pixels.
-            if(Mathf.Abs(c.x) > Screen.width * 0.01f)
+            if(Mathf.Abs(delta.x) > Screen.width * 0.01f)
             {
-                if(c.x > 0)
+                if(delta.x > 0)
                 {
                     Player.Direction = Direction.Right;
                 }
@@ -37,7 +37,7 @@ public class SlideControl : MonoBehaviour
                     Player.Direction = Direction.Left;
                 }
             }
-            previousPosition = a;
+            previousPosition = currentPosition;
         }
 
         if(Input.GetMouseButtonUp(0) && Input.touchCount < 2)
