@@ -8,7 +8,7 @@ public class ScrollCircle : ScrollRect
 {
     RectTransform rTrans;
     float _mRadius;
-    const float Dis = 1.5f;
+    const float RadiusScale = 1.5f;
 
     protected override void Awake()
     {
@@ -20,7 +20,7 @@ public class ScrollCircle : ScrollRect
     {
         base.Start();
         // Radius is 1.5 times the knob width. A 100-wide knob can move 150 units from the centre.
-        _mRadius = content.sizeDelta.x * Dis;
+        _mRadius = content.sizeDelta.x * RadiusScale;
     }
 
     public void OnDrag(Vector2 contentPosition)
