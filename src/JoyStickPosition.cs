@@ -65,7 +65,7 @@ public class JoyStickPosition : MonoBehaviour, IPointerDownHandler, IPointerUpHa
                     {
                         pos.x = pos.x / Screen.width * 800;
                         pos.y = pos.y / Screen.height * (800f * Screen.height / Screen.width);
-                        scrollCircle.OnDrag(new Vector2(pos.x, pos.y));
+                        scrollCircle.OnDrag(pos);
                     }
 
                 }
