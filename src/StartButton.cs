@@ -30,8 +30,6 @@ public class StartButton : MonoBehaviour
 
     [SerializeField]
     private GameObject watchVideoButton;
-
-    private bool moneyListenerAdded;
     // Start is called before the first frame update
     void Start()
     {
@@ -50,17 +48,6 @@ public class StartButton : MonoBehaviour
             Singleton<GameData>.instance.SetBestScore(SingletonBehaviour<BattleFieldManager>.instance.CurrentTime);
 
             bestScore.text = Singleton<GameData>.instance.BestScore.ToString("F2");
-
-
-            // Only the first game over adds this money listener, so none build up over repeated games.
-            if (!moneyListenerAdded)
-            {
-                moneyListenerAdded = true;
-                GameEvent.EventBase<NotifyPlayerMoneyChange>.AddEventListener((e1) =>
-                {
-                    moneyText.text = e1.Money.ToString() ;
-                });
-            }
         });
 
         GameEvent.EventBase<NotifyPlayerMoneyChange>.AddEventListener((e) =>
